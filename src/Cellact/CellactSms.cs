@@ -8,13 +8,13 @@ namespace TorteLin.External.Services.Cellact
 {
     public class CellactSms
     {
-        private readonly string _Url = "https://cellactpro.net/mewsext/wssend.asmx";
         private readonly string _Action = "http://cellact.com/SendSMS2";
         private readonly string _Username = "<SMS_USERNAME>";
         private readonly string _Password = "<SMS_PASSWORD>";
         private readonly string _Company = "<SMS_COMPANY>";
 
 
+        public string Url { get; set; } = "https://cellactpro.net/mewsext/wssend.asmx";
         public Phones Phones { get; set; }
         public string Text { get; set; }
         public string Callback { get; set; }
@@ -25,7 +25,7 @@ namespace TorteLin.External.Services.Cellact
         /// </summary>
         public bool Post()
         {
-            using (var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, _Url))
+            using (var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, Url))
             {
                 httpRequestMessage.Content = new StringContent(Body, Encoding.UTF8, "text/xml");
                 // The gateway picks the operation from the SOAPAction header; it must match the

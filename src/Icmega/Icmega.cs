@@ -8,7 +8,7 @@ namespace TorteLin.External.Services.Icmega
     /// </summary>
     public class Icmega
     {
-        protected static string _ServiceUrl = "https://sapak.icmega.co.il/api/v2/kod";
+        public static string ServiceUrl = "https://sapak.icmega.co.il/api/v2/kod";
         private string _ResponseAsString;
 
         public IcmegaRequest Request { get; set; }
@@ -19,7 +19,7 @@ namespace TorteLin.External.Services.Icmega
             {
                 // Request must be set before any Post; om is overwritten by the subclass right
                 // before this call, so a value set by the caller is lost.
-                var response = httpClient.PostAsJsonAsync(_ServiceUrl, Request).Result;
+                var response = httpClient.PostAsJsonAsync(ServiceUrl, Request).Result;
                 // The raw reply is kept so callers can read it through ResponseAsString even when
                 // deserialization yields nulls.
                 _ResponseAsString = response.Content.ReadAsStringAsync().Result;

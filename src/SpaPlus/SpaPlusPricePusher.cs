@@ -7,6 +7,8 @@ namespace TorteLin.External.Services.SpaPlus
 {
     public class SpaPlusPricePusher
     {
+        public string Url { get; set; } = "https://www.price-partner.example/api/partner/prices.php";
+
         public void Send(SpaPlus_Price_Push Push)
         {
             // A new HttpClient per call; .Result blocks the calling thread until the post and the
@@ -15,7 +17,7 @@ namespace TorteLin.External.Services.SpaPlus
             {
                 // The reply status is never checked and the body read on the next line is
                 // discarded, so a rejected push looks the same as an accepted one to the caller.
-                var response = httpClient.PostAsJsonAsync("https://www.price-partner.example/api/partner/prices.php", Push).Result;
+                var response = httpClient.PostAsJsonAsync(Url, Push).Result;
                 var responseAsString = response.Content.ReadAsStringAsync().Result;
             }
         }

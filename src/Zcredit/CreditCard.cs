@@ -17,6 +17,8 @@ namespace TorteLin.External.Services.Zcredit
     {
         private object _Request;
 
+        public string Url { get; set; } = "https://pci.zcredit.co.il/";
+
         private object Request
         {
             get { return _Request; }
@@ -67,7 +69,7 @@ namespace TorteLin.External.Services.Zcredit
 
         private ZCreditCommitFullTransactionResponse SendToCommit()
         {
-            return JsonConvert.DeserializeObject<ZCreditCommitFullTransactionResponse>(Send("https://pci.zcredit.co.il/ZCreditWS/api/Transaction/CommitFullTransaction"));
+            return JsonConvert.DeserializeObject<ZCreditCommitFullTransactionResponse>(Send(Url + "ZCreditWS/api/Transaction/CommitFullTransaction"));
         }
 
         /// <summary>
@@ -102,7 +104,7 @@ namespace TorteLin.External.Services.Zcredit
 
         private ZCreditCreateSessionResponse SendToCreateSession()
         {
-            return JsonConvert.DeserializeObject<ZCreditCreateSessionResponse>(Send("https://pci.zcredit.co.il/webcheckout/api/WebCheckout/CreateSession"));
+            return JsonConvert.DeserializeObject<ZCreditCreateSessionResponse>(Send(Url + "webcheckout/api/WebCheckout/CreateSession"));
         }
 
         /// <summary>
@@ -114,7 +116,7 @@ namespace TorteLin.External.Services.Zcredit
             using (var Client = new HttpClient())
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                HttpResponseMessage Response = Client.PostAsync(string.Format("https://pci.zcredit.co.il/WebControl/RequestToken.aspx?{0}", UrlParams), null).Result;
+                HttpResponseMessage Response = Client.PostAsync(string.Format("{0}WebControl/RequestToken.aspx?{1}", Url, UrlParams), null).Result;
                 return Response.Content.ReadAsStringAsync().Result;
             }
         }
@@ -127,7 +129,7 @@ namespace TorteLin.External.Services.Zcredit
         {
             Request = Req;
             using (var Client = new HttpClient())
-            using (var RequestMessage = new HttpRequestMessage(HttpMethod.Post, "https://pci.zcredit.co.il/webcheckout/api/WebCheckout/CreateSession"))
+            using (var RequestMessage = new HttpRequestMessage(HttpMethod.Post, Url + "webcheckout/api/WebCheckout/CreateSession"))
             {
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
@@ -152,7 +154,7 @@ namespace TorteLin.External.Services.Zcredit
             {
                 Client.Timeout = Timeout;
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                HttpResponseMessage Response = Client.PostAsJsonAsync("https://pci.zcredit.co.il/ZCreditWS/api/Token/GetTokenData", Request).Result;
+                HttpResponseMessage Response = Client.PostAsJsonAsync(Url + "ZCreditWS/api/Token/GetTokenData", Request).Result;
                 return JsonConvert.DeserializeObject<ZCreditTokenDataResponse>(Response.Content.ReadAsStringAsync().Result);
             }
         }

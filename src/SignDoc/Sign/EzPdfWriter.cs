@@ -189,7 +189,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
                 if (_Document == null)
                 {
                     // A4 with 25pt side margins and 15pt top and bottom margins.
-                    _Document = new Document(PageSize.A4, 25, 25, 15, 15);
+                    _Document = new Document(iTextSharp.text.PageSize.A4, 25, 25, 15, 15);
                     var FS = new FileStream(File, FileMode.Create);
                     PdfWriter.GetInstance(_Document, FS);
                 }

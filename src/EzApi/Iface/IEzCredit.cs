@@ -1,0 +1,9 @@
+namespace EzApi.Iface
+{
+    /// <summary>
+    /// The card-payment client that CreditCard implements.
+    /// </summary>
+    public interface IEzCredit
+    {
+    }
+}
