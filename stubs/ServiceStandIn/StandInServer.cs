@@ -16,6 +16,7 @@ public static class StandInServer
         builder.Logging.ClearProviders();
         var app = builder.Build();
         PmsStandIn.Map(app);
+        DtsStandIn.Map(app);
         app.Start();
         return app;
     }
