@@ -47,9 +47,9 @@ namespace TorteLin.External.Services.Cellact
         {
             get
             {
-                // Text, Callback and each phone are XML-escaped so characters like < and & cannot
-                // break the envelope; the credentials are inserted without escaping. Phones must
-                // be set, or ToString throws on the null reference.
+                // The credentials, Text, Callback and each phone are XML-escaped so characters like
+                // < and & cannot break the envelope. Phones must be set, or ToString throws on the
+                // null reference.
                 return string.Format(@"<?xml version=""1.0"" encoding=""utf-8""?>
                     <soap:Envelope
                         xmlns:soap=""http://schemas.xmlsoap.org/soap/envelope/""
@@ -83,7 +83,7 @@ namespace TorteLin.External.Services.Cellact
                                 <RecipientGroupsByAlias>false</RecipientGroupsByAlias>
                             </SendSMS2>
                         </soap:Body>
-                    </soap:Envelope>", _Username, _Password, _Company, SecurityElement.Escape(Text), Phones.ToString(), SecurityElement.Escape(Callback));
+                    </soap:Envelope>", SecurityElement.Escape(_Username), SecurityElement.Escape(_Password), SecurityElement.Escape(_Company), SecurityElement.Escape(Text), Phones.ToString(), SecurityElement.Escape(Callback));
             }
         }
     }

@@ -17,6 +17,9 @@ public static class StandInServer
         var app = builder.Build();
         PmsStandIn.Map(app);
         DtsStandIn.Map(app);
+        CellactStandIn.Map(app);
+        IcmegaStandIn.Map(app);
+        SpaPlusStandIn.Map(app);
         app.Start();
         return app;
     }
