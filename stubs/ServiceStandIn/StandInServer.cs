@@ -20,6 +20,7 @@ public static class StandInServer
         CellactStandIn.Map(app);
         IcmegaStandIn.Map(app);
         SpaPlusStandIn.Map(app);
+        ZcreditStandIn.Map(app);
         app.Start();
         return app;
     }
