@@ -137,9 +137,9 @@ namespace TorteLin.External.Services.SignDoc.Sign
             set
             {
                 var ct = new ColumnText(_Writer.DirectContent);
-                // Always draws into a fixed box from (0,0) to (550,800), whatever CurrentX and
-                // CurrentY say.
-                ct.SetSimpleColumn(0, 800, 550, 0);
+                // Draws into the box from the left edge to CurrentX and from the bottom up to
+                // CurrentY, so each piece starts where the text before it ended.
+                ct.SetSimpleColumn(0, CurrentY, CurrentX, 0);
                 ct.RunDirection = _Writer.RunDirection;
                 ct.AddElement(new Paragraph(value, Font));
                 ct.Go();

@@ -42,9 +42,9 @@ namespace TorteLin.External.Services.SignDoc.Sign
         }
 
         /// <summary>
-        /// Any assigned value, true or false, switches the font to bold.
+        /// True switches the font to bold, false back to the writer's TextFont.
         /// </summary>
-        public bool BoldFont { set { _Font = new Font(EzPdfWriter.TextBoldFont); } }
+        public bool BoldFont { set { _Font = value ? new Font(EzPdfWriter.TextBoldFont) : EzPdfWriter.TextFont; } }
 
        
 
