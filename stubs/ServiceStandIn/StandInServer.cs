@@ -21,6 +21,7 @@ public static class StandInServer
         IcmegaStandIn.Map(app);
         SpaPlusStandIn.Map(app);
         ZcreditStandIn.Map(app);
+        SignDocStandIn.Map(app);
         app.Start();
         return app;
     }

@@ -86,8 +86,8 @@ namespace TorteLin.External.Services.SignDoc.Sign
 
             _Table.NextCell(RTL ? "חתימה:" : "Signature:", EzPdfWriter.Right, false, true, 12);
             _Table.NextCell("_________________", EzPdfWriter.Left, false, true, 12, _SignatureHandler);
-            // Page is set after the cell is added; the cell event fills the coordinates once
-            // layout runs.
+            // Read before layout, so this is only a first value; the cell event fills the
+            // coordinates and the page once layout runs.
             SignaturePosition.Page = Writer.CurrentPageNumber;
         }
 
@@ -164,6 +164,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
                 _Parent.SignaturePosition.Y = PageSize.A4.Height - Position.Top;
                 _Parent.SignaturePosition.Height = Position.Height;
                 _Parent.SignaturePosition.Width = Position.Width;
+                _Parent.SignaturePosition.Page = canvases[0].PdfWriter.CurrentPageNumber;
                 _Parent.SignaturePosition.SignaturePositionTypeId = 1;
             }
 

@@ -312,8 +312,8 @@ public class EzGuestCardDocument
         Table.NextCell(RTL ? "תאריך:" : "Date:", EzPdfWriter.Right, false, true, 12);
         // The date handler fires when this cell is laid out and records its rectangle.
         Table.NextCell("_________________", EzPdfWriter.Left, false, true, 12, _DateHandler);
-        // The page is read while the table is still being built, before Write adds anything, so it
-        // is not the page the cell finally lands on.
+        // Read before layout, so this is only a first value; the date handler sets the page the
+        // cell lands on.
         DatePosition.Page = Writer.CurrentPageNumber;
         Table.NextCell(string.Empty, EzPdfWriter.Right, false, true, 12);
         // Only 20 cells are added to a five-column table, so this signature row is incomplete.
@@ -387,6 +387,7 @@ public class EzGuestCardDocument
             _Parent.SignaturePosition.Y = PageSize.A4.Height - Position.Top;
             _Parent.SignaturePosition.Height = Position.Height;
             _Parent.SignaturePosition.Width = Position.Width;
+            _Parent.SignaturePosition.Page = canvases[0].PdfWriter.CurrentPageNumber;
             // 1 marks a signature field; the date handler uses 2.
             _Parent.SignaturePosition.SignaturePositionTypeId = 1;
         }
@@ -412,6 +413,7 @@ public class EzGuestCardDocument
             _Parent.DatePosition.Y = PageSize.A4.Height - Position.Top;
             _Parent.DatePosition.Height = Position.Height;
             _Parent.DatePosition.Width = Position.Width;
+            _Parent.DatePosition.Page = canvases[0].PdfWriter.CurrentPageNumber;
             _Parent.DatePosition.SignaturePositionTypeId = 2;
         }
     }
