@@ -9,6 +9,7 @@ using Xunit;
 
 namespace TorteLin.External.Services.Tests
 {
+    [Collection("StandIn")]
     public class PdfTests
     {
         private static string Content(string File)
