@@ -56,13 +56,18 @@ namespace TorteLin.External.Services.Tests
             pdf.Open();
             pdf.RTL = true;
             pdf.Text = "First";
+            pdf.Space = 10;
+            pdf.Text = "Next";
             pdf.NewLine();
             pdf.Text = "Second";
             pdf.Save();
 
             var content = Content(pdf.File);
-            float Y(string Text) => float.Parse(Regex.Match(content, @"1 0 0 1 \S+ (\S+) Tm\s+/F1 11 Tf\s+\(" + Text + @"\)Tj").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
-            Assert.Equal(Y("First") - pdf.LineHeight, Y("Second"));
+            float At(string Text, int Group) => float.Parse(Regex.Match(content, @"1 0 0 1 (\S+) (\S+) Tm\s+/F1 11 Tf\s+\(" + Text + @"\)Tj").Groups[Group].Value, System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Equal(At("First", 2) - pdf.LineHeight, At("Second", 2));
+            // The second piece on a line ends left of where the first one starts.
+            Assert.Equal(At("First", 2), At("Next", 2));
+            Assert.True(At("Next", 1) + pdf.DocumentFont.GetWidthPoint("Next", 11) < At("First", 1));
         }
 
         private static EzGuestCardDocument Create(DocumentContainer Container)

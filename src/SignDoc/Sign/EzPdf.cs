@@ -138,10 +138,11 @@ namespace TorteLin.External.Services.SignDoc.Sign
             {
                 var ct = new ColumnText(_Writer.DirectContent);
                 // Draws into the box from the left edge to CurrentX and from the bottom up to
-                // CurrentY, so each piece starts where the text before it ended.
+                // CurrentY. In a right-to-left run ALIGN_LEFT is the line's start, so each piece's
+                // right edge is at CurrentX and the pieces run right to left.
                 ct.SetSimpleColumn(0, CurrentY, CurrentX, 0);
                 ct.RunDirection = _Writer.RunDirection;
-                ct.AddElement(new Paragraph(value, Font));
+                ct.AddElement(new Paragraph(value, Font) { Alignment = Element.ALIGN_LEFT });
                 ct.Go();
                 CurrentX -= ct.FilledWidth;
             }
