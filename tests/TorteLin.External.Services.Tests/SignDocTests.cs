@@ -24,10 +24,7 @@ namespace TorteLin.External.Services.Tests
 
         private static JsonObject LastTask()
         {
-            lock (SignDocStandIn.Tasks)
-            {
-                return SignDocStandIn.Tasks.Last();
-            }
+            return SignDocStandIn.Tasks.Last();
         }
 
         private static string Token()
@@ -100,10 +97,7 @@ namespace TorteLin.External.Services.Tests
             var ez2Sign = new Ez2Sign(Url);
             ez2Sign.CheckSendDocumentForSigning(Header("twice@guest.example"));
             ez2Sign.CheckSendDocumentForSigning(Header("twice@guest.example"));
-            lock (SignDocStandIn.Clients)
-            {
-                Assert.Single(SignDocStandIn.Clients, c => (string)c["Emails"] == "twice@guest.example");
-            }
+            Assert.Single(SignDocStandIn.Clients, c => (string)c["Emails"] == "twice@guest.example");
             var tasks = SignDocStandIn.Tasks.TakeLast(2).ToList();
             Assert.Equal((int)tasks[0]["ClientId"], (int)tasks[1]["ClientId"]);
         }
