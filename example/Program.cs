@@ -34,7 +34,8 @@ using (var standIn = StandInServer.Start())
         Account = new Account { User = "desk@spa.example", Pass = "Spa-2027" },
         To = new To { Name = "Dana Levi", Emails = new List<string> { "dana@guest.example" }, Phones = new List<string>() }
     };
-    new Ez2Sign("http://localhost:8003/sign/").SendDocumentForSigning(card, header);
+    var result = new Ez2Sign("http://localhost:8003/sign/").SendDocumentForSigning(card, header);
+    Console.WriteLine($"Send result: {result.Code} ({result.Message})");
 
     var task = SignDocStandIn.Tasks.Last();
     Console.WriteLine($"Signing task {task["TaskGuid"]} '{task["TaskSubject"]}': APIResponse {task["APIResponse"].ToJsonString()}");

@@ -45,7 +45,8 @@ namespace TorteLin.External.Services.Tests
         [Fact]
         public void GuestCardIsSentWithSignatureAndDatePositions()
         {
-            new Ez2Sign(Url).SendDocumentForSigning(GuestCards.Sample(), Header("card@guest.example"));
+            Assert.Equal(EzWsResultCode.LOGIN_FAILURE, new Ez2Sign(Url).SendDocumentForSigning(GuestCards.Sample(), Header("card@guest.example", "wrong")).Code);
+            Assert.Equal(EzWsResultCode.SUCCESS, new Ez2Sign(Url).SendDocumentForSigning(GuestCards.Sample(), Header("card@guest.example")).Code);
             var task = LastTask();
             Assert.Equal("Guest registration card", (string)task["TaskSubject"]);
             var positions = task["SignaturePositions"].AsArray();
@@ -89,6 +90,11 @@ namespace TorteLin.External.Services.Tests
             Assert.Equal(EzWsResultCode.EMAIL_MISSING, Send(new SignatureHeader { Account = Header("").Account, To = new To { Emails = new List<string>(), Phones = new List<string>() } }));
             Assert.Equal(EzWsResultCode.LOGIN_FAILURE, Send(Header("a@guest.example", "wrong")));
             Assert.Equal(EzWsResultCode.FILE_FAILURE, Send(Header("a@guest.example")));
+
+            // A refused upload or task, here for an expired token, gives no PdfGuid and a failed task.
+            var controller = new TaskController(Url);
+            Assert.Null(controller.PostFileForTask("expired", System.IO.Path.GetTempFileName()).PdfGuid);
+            Assert.True(controller.CreateTaskWithFileOption(new TaskModel(), "expired").Faild);
         }
 
         [Fact]

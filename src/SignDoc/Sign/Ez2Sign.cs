@@ -119,14 +119,14 @@ namespace TorteLin.External.Services.SignDoc.Sign
         }
 
         /// <summary>
-        /// Builds a guest-card PDF and sends it; the result code is discarded.
+        /// Builds a guest-card PDF and sends it; returns the result of the send.
         /// </summary>
-        public void SendDocumentForSigning(DocumentContainer Document, SignatureHeader Header)
+        public EzSignResult SendDocumentForSigning(DocumentContainer Document, SignatureHeader Header)
         {
             EzGuestCardDocument sig = new EzGuestCardDocument(Document);
             sig.Create();
             var File = sig.File;
-            SendDocumentForSigning(Header, File, Document.Re, Document.Client.Lang, sig.SignaturePositions);
+            return SendDocumentForSigning(Header, File, Document.Re, Document.Client.Lang, sig.SignaturePositions);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace TorteLin.External.Services.SignDoc.ToSign
         public async Task<ClientModel> CreateClient(ClientModel client, string token)
         {
             WebApiclient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            var responseMessage = await WebApiclient.PostAsJsonAsync(this.urlPost + "Create", client);
+            using var responseMessage = await WebApiclient.PostAsJsonAsync(this.urlPost + "Create", client);
             var responseContent = responseMessage.Content.ReadAsStringAsync().Result;
             var temp = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
             if (temp.Status == "success")

@@ -21,8 +21,8 @@ namespace TorteLin.External.Services.SignDoc.ToSign
         }
 
         /// <summary>
-        /// Uploads the file as fileUpload; if the file does not exist an empty model is returned,
-        /// so PdfGuid is null.
+        /// Uploads the file as fileUpload; if the file does not exist or the service does not
+        /// answer success an empty model is returned, so PdfGuid is null.
         /// </summary>
         public TaskModel PostFileForTask(string token, string file)
         {
@@ -45,12 +45,15 @@ namespace TorteLin.External.Services.SignDoc.ToSign
                             // Uses the Result of the post while the file stream is still open,
                             // since the content reads from it.
                             multipartFormDataContent.Add(streamContent);
-                            var stringResponse = WebApiclient.PostAsync(this.urlPost + "UploadFileForTask", multipartFormDataContent).Result.Content.ReadAsStringAsync().Result;
+                            using var responseMessage = WebApiclient.PostAsync(this.urlPost + "UploadFileForTask", multipartFormDataContent).Result;
+                            var stringResponse = responseMessage.Content.ReadAsStringAsync().Result;
                             var jobj = JObject.Parse(stringResponse);
-                            // A missing ResponseObject makes this null and the next line throws.
                             var objModel = jobj["ResponseObject"];
 
-                            model = JsonConvert.DeserializeObject<TaskModel>(objModel.ToString());
+                            if ((string)jobj["Status"] == "success")
+                            {
+                                model = JsonConvert.DeserializeObject<TaskModel>(objModel.ToString());
+                            }
                         }
                     }
                 }
@@ -64,7 +67,8 @@ namespace TorteLin.External.Services.SignDoc.ToSign
         public TaskModel CreateTask(TaskModel task, string token)
         {
             WebApiclient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            var jsonVal = WebApiclient.PostAsJsonAsync(this.urlPost + "CreateTask", task).Result.Content.ReadAsStringAsync().Result;
+            using var responseMessage = WebApiclient.PostAsJsonAsync(this.urlPost + "CreateTask", task).Result;
+            var jsonVal = responseMessage.Content.ReadAsStringAsync().Result;
             var temps = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
             var jobj = JObject.Parse(jsonVal);
             if (temps.Status == "success")
@@ -79,7 +83,7 @@ namespace TorteLin.External.Services.SignDoc.ToSign
         }
 
         /// <summary>
-        /// Unlike CreateTask, the Status field is ignored and ResponseObject is always parsed.
+        /// As in CreateTask, on failure the input task is returned unchanged.
         /// </summary>
         public TaskModel CreateTaskWithFileOption(TaskModel task, string token)
         {
@@ -89,7 +93,10 @@ namespace TorteLin.External.Services.SignDoc.ToSign
                 var jsonVal = responseMessage.Content.ReadAsStringAsync().Result;        
                 var jobj = JObject.Parse(jsonVal);
                 var objModel = jobj["ResponseObject"];
-                task = JsonConvert.DeserializeObject<TaskModel>(objModel.ToString());
+                if ((string)jobj["Status"] == "success")
+                {
+                    task = JsonConvert.DeserializeObject<TaskModel>(objModel.ToString());
+                }
             }
 
             return task;   
