@@ -15,10 +15,10 @@ namespace TorteLin.External.Services.SpaPlus
             // body read both finish.
             using (var httpClient = new HttpClient())
             {
-                // The reply status is never checked and the body read on the next line is
-                // discarded, so a rejected push looks the same as an accepted one to the caller.
+                // A rejected push throws, so the caller does not take it for an accepted one.
                 var response = httpClient.PostAsJsonAsync(Url, Push).Result;
                 var responseAsString = response.Content.ReadAsStringAsync().Result;
+                response.EnsureSuccessStatusCode();
             }
         }
     }

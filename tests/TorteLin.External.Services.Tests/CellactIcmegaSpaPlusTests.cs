@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using ServiceStandIn;
 using TorteLin.External.Services.Cellact;
 using TorteLin.External.Services.Icmega;
@@ -84,6 +85,8 @@ namespace TorteLin.External.Services.Tests
                 Assert.True((bool)SpaPlusStandIn.Prices[(7, 2, "2027-03-02")]["Close"]);
                 Assert.Equal(180, (int)SpaPlusStandIn.Boards[7]["Add_HB_WE_0"]);
             }
+            // A push that the partner answers with an error status fails.
+            Assert.Throws<HttpRequestException>(() => new SpaPlusPricePusher { Url = "http://localhost:8003/api/partner/no-such.php" }.Send(push));
         }
     }
 }
