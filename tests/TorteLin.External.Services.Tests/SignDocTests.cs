@@ -93,7 +93,7 @@ namespace TorteLin.External.Services.Tests
 
             // A refused upload or task, here for an expired token, gives no PdfGuid and a failed task.
             var controller = new TaskController(Url);
-            Assert.Null(controller.PostFileForTask("expired", System.IO.Path.GetTempFileName()).PdfGuid);
+            Assert.Null(controller.PostFileForTask("expired", typeof(SignDocTests).Assembly.Location).PdfGuid);
             Assert.True(controller.CreateTaskWithFileOption(new TaskModel(), "expired").Faild);
         }
 
