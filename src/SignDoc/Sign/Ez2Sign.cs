@@ -22,7 +22,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
         /// </summary>
         public EzSignResult CheckSendDocumentForSigning(SignatureHeader Header)
         {
-            var container = new DocumentContainer { Header = new DocumentHeader { Business = "זהו מסמך דוגמא לחתימה" }, Client = new DocumentClient { Lang = 0 } };
+            var container = new DocumentContainer { Header = new DocumentHeader { Business = "זהו מסמך דוגמא לחתימה" }, Client = new DocumentClient { Lang = LangKind.Rtl } };
             var sig = new EzDummyDocument(container);
             sig.Create();
             var File = sig.File;
@@ -101,8 +101,8 @@ namespace TorteLin.External.Services.SignDoc.Sign
                                Token = Token,
                                ClientId = Client.Id,
                                TaskSubject = Subject,
-                               Language = (Lang == 0) ? 1 : 2,
-                               LanguageMarked = (Lang == 0) ? "he" : "en",
+                               Language = (Lang == LangKind.Rtl) ? 1 : 2,
+                               LanguageMarked = (Lang == LangKind.Rtl) ? "he" : "en",
                                IsSendOnCreation = true,
                                PdfGuid = PdfGuid,
                                SignaturePositions = SignaturePositions,

@@ -36,7 +36,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
         {
             _Container = Container;
             _EzPdf = new EzPdfWriter();
-            _EzPdf.RTL = _Container.Client.Lang == 0;
+            _EzPdf.RTL = _Container.Client.Lang == LangKind.Rtl;
             _SignatureHandler = new SignaturePositionHandler(this);
         }
 
@@ -97,7 +97,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
 
         private bool RTL
         {
-            get { return _Container.Client.Lang == 0; }
+            get { return _Container.Client.Lang == LangKind.Rtl; }
         }
 
         public string File
