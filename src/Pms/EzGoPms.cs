@@ -21,8 +21,7 @@ public class EzGoPms
         {
             var response = client.PostAsJsonAsync("http://localhost:8003/ReturnValue", Req).Result;
 
-            var Result = JsonConvert.DeserializeObject<EzServiceResponse>(response.Content.ReadAsStringAsync().Result);
-            return Result;
+            return JsonConvert.DeserializeObject<EzServiceResponse>(response.Content.ReadAsStringAsync().Result);
         }
     }
 }

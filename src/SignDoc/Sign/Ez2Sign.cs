@@ -25,8 +25,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
             var container = new DocumentContainer { Header = new DocumentHeader { Business = "זהו מסמך דוגמא לחתימה" }, Client = new DocumentClient { Lang = LangKind.Rtl } };
             var sig = new EzDummyDocument(container);
             sig.Create();
-            var File = sig.File;
-            return SendDocumentForSigning(Header, File, "מסמך דוגמא לבדיקה", container.Client.Lang, sig.SignaturePositions);
+            return SendDocumentForSigning(Header, sig.File, "מסמך דוגמא לבדיקה", container.Client.Lang, sig.SignaturePositions);
         }
                 
         /// <summary>
@@ -35,7 +34,6 @@ namespace TorteLin.External.Services.SignDoc.Sign
         /// </summary>
         public EzSignResult SendDocumentForSigning(SignatureHeader Header, string File, string Subject, int Lang, List<SignaturePositionsModel> SignaturePositions)
         {
-            var Result = new EzSignResult();
             if (string.IsNullOrEmpty(Header.Account.User) || string.IsNullOrEmpty(Header.Account.Pass))
             {
                 return new EzSignResult(EzWsResultCode.LOGIN_MISSING, "Missing login User or Password");
@@ -125,8 +123,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
         {
             EzGuestCardDocument sig = new EzGuestCardDocument(Document);
             sig.Create();
-            var File = sig.File;
-            return SendDocumentForSigning(Header, File, Document.Re, Document.Client.Lang, sig.SignaturePositions);
+            return SendDocumentForSigning(Header, sig.File, Document.Re, Document.Client.Lang, sig.SignaturePositions);
         }
     }
 }
