@@ -60,8 +60,8 @@ namespace TorteLin.External.Services.Zcredit
         /// </summary>
         public ZCreditCommitFullTransactionResponse ValidateCard(ZCreditCommitFullTransactionRequest Req)
         {
-            Req.J = ((short)2).ToString();
-            Req.TransactionSum = ((short)1).ToString();
+            Req.J = "2";
+            Req.TransactionSum = "1";
             // Must be set before the send, because Send posts this field rather than a parameter.
             Request = Req;
             return SendToCommit();
@@ -169,7 +169,7 @@ namespace TorteLin.External.Services.Zcredit
                 if (request.Content != null)
                 {
                     var content = await request.Content.ReadAsByteArrayAsync();
-                    var m = UTF8Encoding.UTF8.GetString(content);
+                    var body = Encoding.UTF8.GetString(content);
                 }
 
                 return await base.SendAsync(request, cancellationToken);
