@@ -106,21 +106,21 @@ public class EzGuestCardDocument
         BusAddTels.NextCell(_Container.Header.Business, EzPdfWriter.Left, false, true, 12);
         BusAddTels.NextCell(_Container.Header.Address, EzPdfWriter.Left, false, false, 12);
 
-        var strTPhons = string.Empty;
+        var JoinedTels = string.Empty;
         foreach (var Tel in _Container.Header.Tels)
         {
             // Empty numbers are skipped so the list never shows two commas in a row.
             if (string.IsNullOrEmpty(Tel))
                 continue;
-            strTPhons += string.Format(", {0}", Tel);
+            JoinedTels += string.Format(", {0}", Tel);
         }
 
-        if (!string.IsNullOrEmpty(strTPhons))
+        if (!string.IsNullOrEmpty(JoinedTels))
         {
             // Each number was added with a leading ", "; dropping two characters removes the first
             // one, e.g. ", 03-1, 03-2" becomes "03-1, 03-2".
-            strTPhons = strTPhons.Substring(2);
-            BusAddTels.NextCell(string.Format("{0}: {1}", _Container.Header.TelsDesc, strTPhons), EzPdfWriter.Left, false);
+            JoinedTels = JoinedTels.Substring(2);
+            BusAddTels.NextCell(string.Format("{0}: {1}", _Container.Header.TelsDesc, JoinedTels), EzPdfWriter.Left, false);
         }
 
         if (!string.IsNullOrEmpty(_Container.Header.Fax))
@@ -316,7 +316,6 @@ public class EzGuestCardDocument
         // cell lands on.
         DatePosition.Page = Writer.CurrentPageNumber;
         Table.NextCell(string.Empty, EzPdfWriter.Right, false, true, 12);
-        // Only 20 cells are added to a five-column table, so this signature row is incomplete.
         Table.NextCell(RTL ? "חתימה:" : "Signature:", EzPdfWriter.Right, false, true, 12);
         Table.NextCell("_________________", EzPdfWriter.Left, false, true, 12, _SignatureHandler);
         SignaturePosition.Page = Writer.CurrentPageNumber;

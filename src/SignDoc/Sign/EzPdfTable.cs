@@ -65,10 +65,9 @@ namespace TorteLin.External.Services.SignDoc.Sign
 
         public void NextCell(string Text, int Alignment, bool Border, bool BoldFont, int FontSize, IPdfPCellEvent Callback = null)
         {
-            // This font is built per call from the document font at the given size, and hides the
-            // field.
-            var _Font = new Font(EzPdfWriter.DocFont, FontSize, BoldFont ? Font.BOLD : Font.NORMAL);
-            var pdfpcell = new PdfPCell(new Phrase(Text, _Font));
+            // This font is built per call from the document font at the given size.
+            var CellFont = new Font(EzPdfWriter.DocFont, FontSize, BoldFont ? Font.BOLD : Font.NORMAL);
+            var pdfpcell = new PdfPCell(new Phrase(Text, CellFont));
             pdfpcell.UseAscender = true;
             pdfpcell.Border = Border ? (int)EzPdfWriter.BorderType.Box : (int)EzPdfWriter.BorderType.Borderless;
 

@@ -45,9 +45,9 @@ namespace TorteLin.External.Services.SignDoc.Sign
             get
             {
 
-                var T = new EzPdfText(TextFont, RunDirection);
-                Elements.Add(T);
-                return T;
+                var TextBlock = new EzPdfText(TextFont, RunDirection);
+                Elements.Add(TextBlock);
+                return TextBlock;
             }
 
             set
@@ -190,8 +190,7 @@ namespace TorteLin.External.Services.SignDoc.Sign
                 {
                     // A4 with 25pt side margins and 15pt top and bottom margins.
                     _Document = new Document(iTextSharp.text.PageSize.A4, 25, 25, 15, 15);
-                    var FS = new FileStream(File, FileMode.Create);
-                    PdfWriter.GetInstance(_Document, FS);
+                    PdfWriter.GetInstance(_Document, new FileStream(File, FileMode.Create));
                 }
                 return _Document;
             }
