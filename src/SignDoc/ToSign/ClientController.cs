@@ -36,21 +36,17 @@ namespace TorteLin.External.Services.SignDoc.ToSign
             using (var responseMessage = await WebApiclient.PostAsJsonAsync(this.urlPost + "GetByParams", client))
             {
                 var responseContent = responseMessage.Content.ReadAsStringAsync().Result;
-                var temp = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
-                if (temp.Status == "success")
+                var responseModel = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
+                if (responseModel.Status == "success")
                 {
-                    var clients = JsonConvert.DeserializeObject<List<ClientModel>>(temp.ResponseObject.ToString());
+                    var clients = JsonConvert.DeserializeObject<List<ClientModel>>(responseModel.ResponseObject.ToString());
                     // An empty list gives null here, and the caller's Faild check on null then
                     // throws.
                     client = clients.FirstOrDefault();
                 }
-                else if (temp.Status == "failed" && string.IsNullOrEmpty(temp.Message))
+                else if (responseModel.Status == "failed" && string.IsNullOrEmpty(responseModel.Message))
                 {
                     client = await this.CreateClient(client, token);
-                }
-                else
-                {
-                    var tempMassage = temp.Message;
                 }
             }
 
@@ -64,14 +60,10 @@ namespace TorteLin.External.Services.SignDoc.ToSign
             WebApiclient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
             using var responseMessage = await WebApiclient.PostAsJsonAsync(this.urlPost + "Create", client);
             var responseContent = responseMessage.Content.ReadAsStringAsync().Result;
-            var temp = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
-            if (temp.Status == "success")
+            var responseModel = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
+            if (responseModel.Status == "success")
             {
-                client = JsonConvert.DeserializeObject<ClientModel>(temp.ResponseObject.ToString());
-            }
-            else
-            {
-                var tempMassage = temp.Message;
+                client = JsonConvert.DeserializeObject<ClientModel>(responseModel.ResponseObject.ToString());
             }
             return client;
         }

@@ -33,16 +33,11 @@ namespace TorteLin.External.Services.SignDoc.ToSign
             using (HttpResponseMessage responseMessage = await this.WebApiclient.PostAsJsonAsync(this.urlPost, loginModel))
             {
                 var jsonVal = responseMessage.Content.ReadAsStringAsync().Result;
-                var temps = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
-                if (temps.Status == "success")
+                var responseModel = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
+                if (responseModel.Status == "success")
                 {
-                    var temp = JsonConvert.DeserializeObject<LoginModel>(temps.ResponseObject.ToString());
-                    loginModel.access_token = temp.access_token;       
-                }
-                else 
-                {
-                    var tempMassage = temps.Message;
-                    
+                    var reply = JsonConvert.DeserializeObject<LoginModel>(responseModel.ResponseObject.ToString());
+                    loginModel.access_token = reply.access_token;       
                 }
             }
 

@@ -69,15 +69,11 @@ namespace TorteLin.External.Services.SignDoc.ToSign
             WebApiclient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
             using var responseMessage = WebApiclient.PostAsJsonAsync(this.urlPost + "CreateTask", task).Result;
             var jsonVal = responseMessage.Content.ReadAsStringAsync().Result;
-            var temps = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
+            var responseModel = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
             var jobj = JObject.Parse(jsonVal);
-            if (temps.Status == "success")
+            if (responseModel.Status == "success")
             {
-               task = JsonConvert.DeserializeObject<TaskModel>(temps.ResponseObject.ToString());
-            }
-            else
-            {
-                var tempMassage = temps.Message;
+               task = JsonConvert.DeserializeObject<TaskModel>(responseModel.ResponseObject.ToString());
             }
             return task;               
         }

@@ -34,14 +34,10 @@ namespace TorteLin.External.Services.SignDoc.ToSign
             using (HttpResponseMessage responseMessage = await WebApiclient.GetAsync(string.Concat(urlPost, "GetTemplateByToken")))
             {
                 var jsonVal = responseMessage.Content.ReadAsStringAsync().Result;
-                var temps = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
-                if (temps.Status == "success")
+                var responseModel = JsonConvert.DeserializeObject<ResponseModel>(jsonVal);
+                if (responseModel.Status == "success")
                 {
-                    model = JsonConvert.DeserializeObject<List<TemplateModel>>(temps.ResponseObject.ToString());
-                }
-                else
-                {
-                    var tempMassage = temps.Message;                    
+                    model = JsonConvert.DeserializeObject<List<TemplateModel>>(responseModel.ResponseObject.ToString());
                 }
             }          
 
